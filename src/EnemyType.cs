@@ -1,0 +1,9 @@
+/*
+ * The kinds of enemy on the map; STRONG is the golem.
+ */
+public enum EnemyType
+{
+    SOLDIER,
+    WIZARD,
+    STRONG
+}

@@ -1,0 +1,18 @@
+/*
+ * Stand-in for the Unity engine: a heading above fields in the inspector.
+ */
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field)]
+    public class HeaderAttribute : Attribute
+    {
+        public readonly string header;
+
+        public HeaderAttribute(string header)
+        {
+            this.header = header;
+        }
+    }
+}
