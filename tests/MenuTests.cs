@@ -82,6 +82,7 @@ public class MenuTests
         Assert.Contains("StartButton [1030,25 to 1230,105] sprite=StartSprite", screen);
         Assert.Contains("Tower Image [990,620 to 1090,720] sprite=BasicTower ", screen);
         Assert.Contains("\"Player One\"", screen);
+        Assert.True(Play.Game.codeBoxManager == CodeBoxManager.instance && Play.Game.getCodeBlocks == GetCodeBlocks.instance);
     }
 
     [Fact]

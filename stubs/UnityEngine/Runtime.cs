@@ -223,7 +223,7 @@ namespace UnityEngine
 
         private static bool Serialized(FieldInfo f, bool engineType)
         {
-            return (f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly && (engineType || f.IsPublic);
+            return !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && (engineType || f.IsPublic);
         }
 
         /// <summary>
