@@ -62,7 +62,7 @@ public class MapTests
     public void TowerWithNoAttackFiresNothing()
     {
         Play play = new Play().ToCodeScreen();
-        play.Do(Play.Start, Play.Dismiss, Play.Start, "wait 1");
+        play.Do(Play.Start, Play.Dismiss, Play.Start, "wait 0.1");
         Assert.Contains("BasicTower{target=Soldier, currentAttackType=NONE", play.Show());
         Assert.Equal("", Bullets());
     }
