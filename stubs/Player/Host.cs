@@ -221,8 +221,8 @@ public class Host
     {
         if (value is ScriptableObject asset && asset)
             return Fields(asset);
-        if (value == null || value is UnityEngine.Object o)
-            return value as UnityEngine.Object ? ((UnityEngine.Object)value).name : "None";
+        if (value == null || value is UnityEngine.Object)
+            return (UnityEngine.Object)value ? ((UnityEngine.Object)value).name : "None";
         if (value is IList list)
             return "[" + string.Join(", ", list.Cast<object>().Select(Value)) + "]";
         if (value is float f)
