@@ -159,13 +159,18 @@ public class Host
                 bool takesEvents = go.GetComponents<Component>().Any(c => c is IPointerDownHandler || c is IPointerUpHandler || c is IPointerClickHandler || c is Dropdown);
                 if (takesEvents && go.transform is RectTransform rect)
                 {
-                    Vector2 min = (Vector2)rect.position + rect.rect.position;
-                    Vector2 max = min + rect.rect.size;
-                    if (x >= min.x && x <= max.x && y >= min.y && y <= max.y)
+                    Rect r = OnScreen(rect);
+                    if (x >= r.x && x <= r.x + r.width && y >= r.y && y <= r.y + r.height)
                         top = go;
                 }
             });
         return top;
+    }
+
+    private static Rect OnScreen(RectTransform rect)
+    {
+        Vector2 min = (Vector2)rect.position + rect.rect.position;
+        return new Rect(min.x, min.y, rect.rect.width, rect.rect.height);
     }
 
     private static void Visit(GameObject go, Action<GameObject> visit)
@@ -184,9 +189,8 @@ public class Host
         string line = indent + go.name;
         if (go.transform is RectTransform rect)
         {
-            Vector2 min = (Vector2)rect.position + rect.rect.position;
-            Vector2 max = min + rect.rect.size;
-            line += string.Format(CultureInfo.InvariantCulture, " [{0:0.##},{1:0.##} to {2:0.##},{3:0.##}]", min.x, min.y, max.x, max.y);
+            Rect r = OnScreen(rect);
+            line += string.Format(CultureInfo.InvariantCulture, " [{0:0.##},{1:0.##} to {2:0.##},{3:0.##}]", r.x, r.y, r.x + r.width, r.y + r.height);
         }
         else
             line += " at " + go.transform.position;
