@@ -16,7 +16,7 @@ public class Play
     public const string OnePlayer = "click 440 360", TwoPlayers = "click 840 360";
     public const string Dismiss = "click 640 360", Start = "click 1130 65", BackToCode = "click 130 680";
     // Toolbar blocks, pressed left of the "if" block's dropdown; placed rows are 50 high from the top.
-    public const float ArrowY = 550, MagicY = 480, RandomY = 410, IfX = 1050, IfY = 340;
+    public const float ArrowY = 550, MagicY = 480, IfX = 1050, IfY = 340;
 
     private readonly Host host = new Host();
 

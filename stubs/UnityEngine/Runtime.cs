@@ -149,7 +149,7 @@ namespace UnityEngine
             awakeHeld++;
             scenes[name]();
             awakeHeld--;
-            foreach (GameObject go in objects.ToList())
+            foreach (GameObject go in Roots)
                 AwakeTree(go);
         }
 
@@ -163,7 +163,11 @@ namespace UnityEngine
                     Kill(child.gameObject);
                 go.transform.SetParent(null, false);
                 foreach (Component c in go.components)
+                {
+                    if (c is MonoBehaviour script)
+                        behaviours.Remove(script);
                     c.destroyed = true;
+                }
                 objects.Remove(go);
             }
             else if (o is Component c)
