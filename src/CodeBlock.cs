@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 public abstract class CodeBlock : MonoBehaviour
@@ -52,7 +53,7 @@ public abstract class CodeBlock : MonoBehaviour
         // The rect size is in canvas units; ratio converts it to screen pixels to match
         // transform.position.
         Vector2 thisSize = gameObject.GetComponent<RectTransform>().rect.size * CodeBoxManager.instance.ratio;
-        RaycastHit2D hit = Physics2D.BoxCast(thisOrigin, thisSize, 0.0f, -Vector2.up, 1.0f, codeBlockLayer);
+        RaycastHit2D hit = Physics2D.BoxCastAll(thisOrigin, thisSize, 0.0f, -Vector2.up, 1.0f, codeBlockLayer).FirstOrDefault(h => h.transform != transform);
         if (hit.transform != null && hit.transform != transform)
         {
             collision = hit.transform.gameObject;

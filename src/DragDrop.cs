@@ -228,7 +228,9 @@ public class DragDrop : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
         // and y are used.
         Vector3 newSnapPos = SnapCoord(draggedObject);
         draggedObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(newSnapPos.x, newSnapPos.y);
-        allBlocks.Add(draggedObject.GetComponent<CodeBlock>());
+        if (!allBlocks.Contains(draggedObject.GetComponent<CodeBlock>())) {
+            allBlocks.Add(draggedObject.GetComponent<CodeBlock>());
+        }
     }
 
     private void AddBlockToEnd(Vector2 blockSize) {
@@ -359,6 +361,12 @@ public class DragDrop : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
         // size2 is the rect size scaled to screen pixels; the three cases are tried in order, so
         // being over the toolbar wins over a collision.
         Vector2 size2 = Vector2.Scale(draggedObject.GetComponent<RectTransform>().rect.size, pixelRatios);
+        // A moved block leaves the nester it was in; SnapCoord links it again where it lands.
+        CodeBlockNester oldParent = draggedObject.GetComponent<CodeBlock>().GetParent();
+        if (oldParent) {
+            oldParent.RemoveChild(draggedObject.GetComponent<CodeBlock>());
+            draggedObject.GetComponent<CodeBlock>().SetParent(null);
+        }
         // If you should remove draggedObject:
         if (draggedObject.GetComponent<CodeBlock>().IsOverToolbar()) {
             DeleteBlock(allBlocks);

@@ -12,11 +12,13 @@ public class LoadCodeScene : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets only the mode, leaving the current player and any stored behaviours as they were.
+    /// Like onTwoPlayerClicked, starts from player one with no stored tower behaviours.
     /// </summary>
     public void onOnePlayerClicked()
     {
         GameManager.instance.currentGameMode = GameMode.SINGLE_PLAYER;
+        GameManager.instance.currentPlayer = PlayerNumber.PLAYER_ONE;
+        GameManager.instance.towerBehaviors.Clear();
         UnityEngine.Analytics.Analytics.CustomEvent("single_player_clicked");
         SceneManager.LoadScene("CodeSnapGrid");
     }
@@ -25,6 +27,7 @@ public class LoadCodeScene : MonoBehaviour
     {
         GameManager.instance.currentGameMode = GameMode.TWO_PLAYER;
         GameManager.instance.currentPlayer = PlayerNumber.PLAYER_ONE;
+        GameManager.instance.towerBehaviors.Clear();
         UnityEngine.Analytics.Analytics.CustomEvent("two_player_clicked");
         SceneManager.LoadScene("CodeSnapGrid");
     }

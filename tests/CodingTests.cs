@@ -64,6 +64,10 @@ public class CodingTests
         play.Drag(1130, Play.ArrowY, 100, Play.Row(0));
         Assert.Equal(new[] { "CodeBlockMagic(Clone)", "CodeBlockArrow(Clone)", "CodeBlockArrow(Clone)" }, Program());
         Assert.Equal(150, CodeBoxManager.instance.nextYOffset);
+        Assert.Equal(3, CodeBoxManager.instance.basicTowerCodeBlocks.Count);
+        // A placed block that is clicked, not dragged, keeps its row.
+        play.Do(Play.P("click", 100, Play.Row(0)));
+        Assert.Equal(new[] { "CodeBlockMagic(Clone)", "CodeBlockArrow(Clone)", "CodeBlockArrow(Clone)" }, Program());
 
         // The top block moved below the last one lands on the last row.
         play.Drag(100, Play.Row(0), 300, 300);
@@ -107,6 +111,12 @@ public class CodingTests
         Assert.Contains("Try putting an action block under the 'if' block", play.Show());
         play.Do(Play.Dismiss);
         play.Drag(1130, Play.ArrowY, 100, Play.Row(0));
+        // An action moved from one "if" block to another leaves the first without one.
+        play.Drag(Play.IfX, Play.IfY, 300, 300);
+        play.Drag(150, Play.Row(1), 100, Play.Row(2));
+        Assert.Contains("Analytics: start_button_failed", play.Do(Play.Start));
+        play.Do(Play.Dismiss);
+        play.Drag(1130, Play.MagicY, 100, Play.Row(0));
         play.Do(Play.Start);
         Assert.Contains("scene Map", play.Show());
     }

@@ -1,6 +1,7 @@
 /*
  * The jobs from start-up to the coding screen, and back from the map.
  */
+using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
@@ -51,16 +52,23 @@ public class MenuTests
     {
         Play play = new Play();
         play.Do(Play.PlayButton);
+        // As left by an earlier game that stopped on player two's turn.
         Play.Game.currentPlayer = PlayerNumber.PLAYER_TWO;
+        Play.Game.towerBehaviors.Add(ScriptableObject.CreateInstance<TowerBehavior>());
         Assert.Contains("Analytics: two_player_clicked", play.Do(Play.TwoPlayers));
         Assert.Contains("scene CodeSnapGrid", play.Show());
         Assert.Equal(GameMode.TWO_PLAYER, Play.Game.currentGameMode);
         Assert.Equal(PlayerNumber.PLAYER_ONE, Play.Game.currentPlayer);
+        Assert.Empty(Play.Game.towerBehaviors);
 
         play = new Play();
         play.Do(Play.PlayButton);
+        Play.Game.currentPlayer = PlayerNumber.PLAYER_TWO;
+        Play.Game.towerBehaviors.Add(ScriptableObject.CreateInstance<TowerBehavior>());
         Assert.Contains("Analytics: single_player_clicked", play.Do(Play.OnePlayer));
         Assert.Equal(GameMode.SINGLE_PLAYER, Play.Game.currentGameMode);
+        Assert.Equal(PlayerNumber.PLAYER_ONE, Play.Game.currentPlayer);
+        Assert.Empty(Play.Game.towerBehaviors);
     }
 
     [Theory]

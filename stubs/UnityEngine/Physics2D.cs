@@ -1,19 +1,20 @@
 /*
- * Stand-in for the Unity engine: 2D casts. BoxCast sweeps a box along a direction and reports the
- * nearest BoxCollider2D on the given layers that it touches; of colliders touched at the same
- * distance, the one whose centre is nearest the box's wins.
+ * Stand-in for the Unity engine: 2D casts. BoxCastAll sweeps a box along a direction and reports
+ * every BoxCollider2D on the given layers that it touches, nearest first; of colliders touched at
+ * the same distance, the one whose centre is nearest the box's comes first.
  */
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
     public static class Physics2D
     {
-        public static RaycastHit2D BoxCast(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance, int layerMask)
+        public static RaycastHit2D[] BoxCastAll(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance, int layerMask)
         {
             Vector2 dir = direction * (1f / direction.magnitude);
-            RaycastHit2D best = new RaycastHit2D();
-            float bestCentre = float.PositiveInfinity;
+            List<(RaycastHit2D hit, float centreDistance)> hits = new List<(RaycastHit2D, float)>();
             foreach (BoxCollider2D box in Object.FindObjectsOfType<BoxCollider2D>())
             {
                 if (!box.enabled || (layerMask & (1 << box.gameObject.layer)) == 0)
@@ -40,15 +41,9 @@ namespace UnityEngine
                 }
                 if (enter > leave)
                     continue;
-                float centreDistance = Vector2.Distance(origin, centre);
-                if (best.transform == null || enter < best.distance || (enter == best.distance && centreDistance < bestCentre))
-                {
-                    best.transform = box.transform;
-                    best.distance = enter;
-                    bestCentre = centreDistance;
-                }
+                hits.Add((new RaycastHit2D { transform = box.transform, distance = enter }, Vector2.Distance(origin, centre)));
             }
-            return best;
+            return hits.OrderBy(h => h.hit.distance).ThenBy(h => h.centreDistance).Select(h => h.hit).ToArray();
         }
     }
 }
