@@ -67,8 +67,7 @@ public class DragDrop : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
 
     private Vector2 CurrentTouchPosition {
         get {
-            Vector2 inputPos = Input.mousePosition;
-            return inputPos;
+            return Input.mousePosition;
         }
     }
 
@@ -141,23 +140,21 @@ public class DragDrop : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
             CodeBoxManager.instance.blocksTouched++;
             Debug.Log("blocks: " + CodeBoxManager.instance.blocksTouched);
 
-            GameObject droppedObject = null;
             // A toolbar block is cloned so the toolbar keeps its source; only the clone of the if
             // block becomes a nester, every other clone a nestee, while a placed block is dragged
             // itself.
             if (hit.layer == LayerMask.NameToLayer("Toolbar")) {
-                droppedObject = Instantiate(hit);
-                if (droppedObject.name == "CodeBlockIf(Clone)") {
-                    droppedObject.tag = "CodeBlockNester";
+                draggedObject = Instantiate(hit);
+                if (draggedObject.name == "CodeBlockIf(Clone)") {
+                    draggedObject.tag = "CodeBlockNester";
                 }
                 else {
-                    droppedObject.tag = "CodeBlockNestee";
+                    draggedObject.tag = "CodeBlockNestee";
                 }
             }
             else {
-                droppedObject = hit;
+                draggedObject = hit;
             }
-            draggedObject = droppedObject;
 
             // SetParent with worldPositionStays false keeps the old local coordinates, so the next
             // line puts the block back where it was on screen.
@@ -357,10 +354,10 @@ public class DragDrop : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
         draggedObject.transform.position = oldPos;
 
         List<CodeBlock> allBlocks = new List<CodeBlock>(FindObjectsOfType<CodeBlock>());
-        Vector3 size = draggedObject.transform.localPosition * CodeBoxManager.instance.ratio;
-        // size2 is the rect size scaled to screen pixels; the three cases are tried in order, so
+        Vector3 scaledLocalPos = draggedObject.transform.localPosition * CodeBoxManager.instance.ratio;
+        // size is the rect size scaled to screen pixels; the three cases are tried in order, so
         // being over the toolbar wins over a collision.
-        Vector2 size2 = Vector2.Scale(draggedObject.GetComponent<RectTransform>().rect.size, pixelRatios);
+        Vector2 size = Vector2.Scale(draggedObject.GetComponent<RectTransform>().rect.size, pixelRatios);
         // A moved block leaves the nester it was in; SnapCoord links it again where it lands.
         CodeBlockNester oldParent = draggedObject.GetComponent<CodeBlock>().GetParent();
         if (oldParent) {
@@ -374,12 +371,12 @@ public class DragDrop : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
         }
         // If you should add draggedObject to a CodeBlockNester object:
         else if (draggedObject.GetComponent<CodeBlock>().GetCollision() != null) {
-            InsertBlock(allBlocks, size);
+            InsertBlock(allBlocks, scaledLocalPos);
             lastDrop = DropType.Insert;
         }
         // If you should just snap draggedObject back to its nearest location:
         else {
-            AddBlockToEnd(size2);
+            AddBlockToEnd(size);
             lastDrop = DropType.AddToEnd;
         }
         AdjustBlocksPostDrop();
@@ -416,14 +413,13 @@ public class DragDrop : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
             Vector2 size = Vector2.Scale(closestSnap.GetComponent<RectTransform>().rect.size, ratios);
 
             CodeBlock objScript = obj.GetComponent<CodeBlock>();
-            float movex = originalLocation.y > closestSnap.transform.position.y ? 0.0f : -size.y;
+            float movey = originalLocation.y > closestSnap.transform.position.y ? 0.0f : -size.y;
             // Dropping onto a nester makes obj its child, indented right by one block height:
             // (100, -100) in the example.
             if (parentScript) { // If collided with a CodeBlockNester, insert as child.
-                CodeBlockNester newParentScript = parentScript;
-                objScript.SetParent(newParentScript);
-                newParentScript.AddToChildren(objScript);
-                return closestSnap.GetComponent<RectTransform>().anchoredPosition + new Vector2(size.y, movex);
+                objScript.SetParent(parentScript);
+                parentScript.AddToChildren(objScript);
+                return closestSnap.GetComponent<RectTransform>().anchoredPosition + new Vector2(size.y, movey);
             }
             else { // If not, just insert normally.
                 CodeBlockNestee childScript = closestSnap.gameObject.GetComponent<CodeBlockNestee>();
@@ -442,8 +438,8 @@ public class DragDrop : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
                 }
                 // When obj held the target, the target is indented under it, so obj moves left by
                 // one block height to sit at the outer level.
-                float movex2 = wasParent ? -size.y : 0.0f;
-                return closestSnap.GetComponent<RectTransform>().anchoredPosition + new Vector2(movex2, movex);
+                float movex = wasParent ? -size.y : 0.0f;
+                return closestSnap.GetComponent<RectTransform>().anchoredPosition + new Vector2(movex, movey);
             }
         }
         return pos; // If no snap points close by, return original position.
