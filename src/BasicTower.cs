@@ -150,7 +150,7 @@ public class BasicTower : MonoBehaviour
         // With NONE nothing is fired, but Update still resets the cooldown.
         if (currentAttackType != AttackType.NONE) {
             // This creates an instance of the bullet object and sets it as a child
-            GameObject bulletGO = (GameObject)Instantiate(bulletPrefab, firePoint.position, firePoint.rotation);
+            GameObject bulletGO = Instantiate(bulletPrefab, firePoint.position, firePoint.rotation);
             Bullet bullet = bulletGO.GetComponent<Bullet>();
             bullet.attackType = currentAttackType;
 

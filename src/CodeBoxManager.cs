@@ -127,21 +127,21 @@ public class CodeBoxManager : MonoBehaviour
 
             case 2:
                 randomBlock.SetActive(false);
-                List<string> options1 = new List<string>();
-                options1.Add("enemyIsSoldier");
-                options1.Add("enemyIsWizard");
-                this.setDropdownOptions(options1);
+                List<string> level2Options = new List<string>();
+                level2Options.Add("enemyIsSoldier");
+                level2Options.Add("enemyIsWizard");
+                this.setDropdownOptions(level2Options);
                 // Hide the Random block
                 break;
 
             case 3:
                 // Enable If, Random
 
-                List<string> options2 = new List<string>();
-                options2.Add("enemyIsSoldier");
-                options2.Add("enemyIsWizard");
-                options2.Add("enemyIsGolem");
-                this.setDropdownOptions(options2);
+                List<string> level3Options = new List<string>();
+                level3Options.Add("enemyIsSoldier");
+                level3Options.Add("enemyIsWizard");
+                level3Options.Add("enemyIsGolem");
+                this.setDropdownOptions(level3Options);
                 break;
         }
     }
@@ -273,7 +273,7 @@ public class CodeBoxManager : MonoBehaviour
         this.pixelRatioY = h / Camera.main.pixelHeight;
 
         // Screen pixels per canvas unit; example: 1080 px over a 540 canvas height gives 2.
-        this.ratio = (float)Camera.main.pixelHeight / this.canvas.GetComponent<RectTransform>().rect.size.y;
+        this.ratio = Camera.main.pixelHeight / this.canvas.GetComponent<RectTransform>().rect.size.y;
 
         this.pixelRatios = new Vector2(pixelRatioX, pixelRatioY);
 
