@@ -18,7 +18,7 @@ public class CodingTests
     {
         Play play = new Play().ToCodeScreen(2);
         play.Drag(Play.IfX, Play.IfY, 300, 300);
-        play.Do(Play.P("choose", 150, Play.Row(0)) + " 1");
+        play.Do(Play.AtPoint("choose", 150, Play.Row(0)) + " 1");
         play.Drag(1130, Play.MagicY, 100, Play.Row(0));
         play.Drag(1130, Play.ArrowY, 300, 300);
         play.Drag(1130, Play.MagicY, 300, 200);
@@ -66,7 +66,7 @@ public class CodingTests
         Assert.Equal(150, CodeBoxManager.instance.nextYOffset);
         Assert.Equal(3, CodeBoxManager.instance.basicTowerCodeBlocks.Count);
         // A placed block that is clicked, not dragged, keeps its row.
-        play.Do(Play.P("click", 100, Play.Row(0)));
+        play.Do(Play.AtPoint("click", 100, Play.Row(0)));
         Assert.Equal(new[] { "CodeBlockMagic(Clone)", "CodeBlockArrow(Clone)", "CodeBlockArrow(Clone)" }, Program());
 
         // The top block moved below the last one lands on the last row.
@@ -75,7 +75,7 @@ public class CodingTests
 
         // Over the toolbar a block is deleted; a toolbar block released there leaves nothing.
         play.Drag(100, Play.Row(1), 1100, 600);
-        play.Do(Play.P("click", 1130, Play.ArrowY));
+        play.Do(Play.AtPoint("click", 1130, Play.ArrowY));
         Assert.Equal(new[] { "CodeBlockArrow(Clone)", "CodeBlockArrow(Clone)" }, Program());
         Assert.Equal(Play.Row(1), Play.All<CodeBlock>().Where(block => !block.IsOverToolbar()).Min(block => block.transform.position.y));
         Assert.Equal(100, CodeBoxManager.instance.nextYOffset);

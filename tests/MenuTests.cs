@@ -109,7 +109,7 @@ public class MenuTests
         play.Do(Play.PlayButton, Play.OnePlayer);
         bool dismissed = false;
         MessageBoxHelper.showMessageBox("Second", () => dismissed = true);
-        play.Do("wait 1", Play.P("press", 1130, Play.ArrowY));
+        play.Do("wait 1", Play.AtPoint("press", 1130, Play.ArrowY));
         Assert.False(dismissed);
         Assert.Equal(0, CodeBoxManager.instance.blocksTouched);
         play.Do("release");

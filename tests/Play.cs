@@ -52,7 +52,7 @@ public class Play
 
     public string Drag(float fromX, float fromY, float toX, float toY)
     {
-        return Do(P("press", fromX, fromY), P("move", toX, toY), "release");
+        return Do(AtPoint("press", fromX, fromY), AtPoint("move", toX, toY), "release");
     }
 
     /// <summary>
@@ -63,7 +63,7 @@ public class Play
         return 695 - 50 * n;
     }
 
-    public static string P(string command, float x, float y)
+    public static string AtPoint(string command, float x, float y)
     {
         return string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}", command, x, y);
     }
